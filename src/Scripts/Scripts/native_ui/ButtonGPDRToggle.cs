@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonGPDRToggle : TButton
+{
+	protected override void Start () {
+		base.Start ();
+		IsOn = CUtils.IsGDPRConsent ();
+	}
+	public override void OnButtonClick () {
+		base.OnButtonClick ();
+		CUtils.SetGDPRConsent (isOn);
+	}
+}
