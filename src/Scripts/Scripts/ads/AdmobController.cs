@@ -604,6 +604,7 @@ public class AdmobController : MonoBehaviour {
 		if (!RuntimeManager.IsInitialized ()) {
 			RuntimeManager.Init ();
 		}
+		Advertising.RewardedAdCompleted += EasyRewardedAdCompletedHandler;
 	}
 	void EasyRewardedAdCompletedHandler (RewardedAdNetwork network, AdPlacement location) {
 		// Notify the user here.

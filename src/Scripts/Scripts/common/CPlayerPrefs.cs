@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CPlayerPrefs {
+	public static void Save () {
+		PlayerPrefs.Save ();
+	}
+}
