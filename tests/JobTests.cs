@@ -197,13 +197,4 @@ public class JobTests : Play
         Launch();
         Assert.Contains("Grid Button <button> | Picture [00001]", Screen);
     }
-
-    static GameConfig ForStore(string store) => Config(c =>
-    {
-        c.isPlayStore = store == "play";
-        c.isAmazonApp = store == "amazon";
-        c.isSamsung = store == "samsung";
-        c.isHuawei = store == "huawei";
-        c.isMi = store == "mi";
-    });
 }

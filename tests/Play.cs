@@ -60,6 +60,16 @@ public abstract class Play : IDisposable
         return config;
     }
 
+    protected static GameConfig ForStore(string store) => Config(c =>
+    {
+        c.isPlayStore = store == "play";
+        c.isAmazonApp = store == "amazon";
+        c.isSamsung = store == "samsung";
+        c.isHuawei = store == "huawei";
+        c.isMi = store == "mi";
+        c.isAptiode = store == "aptoide";
+    });
+
     protected static void Do(params string[] commands)
     {
         foreach (string command in commands) Scene.Command(command);
@@ -75,14 +85,17 @@ public abstract class Play : IDisposable
         return text;
     }
 
-    // Reads the puzzle's turn off the screen and drags it back: horizontally for y, then vertically for x.
-    protected static void TurnBack(float leftOver = 0)
+    // Reads the puzzle's turn off the screen and drags it back: horizontally for y, then vertically for x,
+    // leaving leftOver degrees of x; returns what is left.
+    protected static float TurnBack(float leftOver = 0)
     {
         Match turn = Regex.Match(Screen, @"rotation x (\S+) y (\S+)");
         float x = float.Parse(turn.Groups[1].Value, CultureInfo.InvariantCulture), y = float.Parse(turn.Groups[2].Value, CultureInfo.InvariantCulture);
         float speed = GameController.instance.rotationCenter.rotateSpeed;
         Drag(y / speed, 0);
+        leftOver = MathF.CopySign(leftOver, x);
         Drag(0, (leftOver - x) / speed);
+        return leftOver;
     }
 
     protected static void Drag(float dx, float dy) =>
