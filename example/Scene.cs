@@ -213,7 +213,7 @@ public static class Scene
     // Plays one typed command, then about a second of frames (wait: that many seconds).
     public static void Command(string line)
     {
-        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
             return;

@@ -1,4 +1,5 @@
 using GoogleMobileAds.Api;
+using GoogleMobileAds.Api.Mediation.Chartboost;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,8 @@ public class JobTests : Play
         StartOnGrid(culture: "de-DE", consent: answer);
         Assert.Equal(consent, CUtils.IsGDPRConsent());
         Assert.Equal(consent, !AdRequest.Last.Extras.ContainsKey("npa"));
+        Assert.Equal(consent, MediationConsent.consent["Vungle"]);
+        Assert.Equal(consent, EasyMobile.Advertising.DataPrivacyConsent);
         Restart();
         Assert.DoesNotContain("Terms Dialog", Screen);
         Assert.Equal(consent, CUtils.IsGDPRConsent());

@@ -72,7 +72,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Mathf.RoundToInt(seconds / Time.deltaTime) && !quit; i++) Frame();
+            for (int i = 0; i < Math.Round(seconds / Time.deltaTime) && !quit; i++) Frame();
         }
 
         static void Send(MonoBehaviour b, string message)

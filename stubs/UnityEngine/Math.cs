@@ -77,7 +77,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
-        public static int RoundToInt(float f) => (int)MathF.Round(f);
     }
 
     public static class Random
