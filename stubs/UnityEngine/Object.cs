@@ -11,9 +11,10 @@ namespace UnityEngine
         public string name;
         internal bool destroyed;
 
+        // The game destroys only whole objects.
         public static void Destroy(Object obj)
         {
-            GameObject go = (obj as GameObject) ?? (obj as Component)?.gameObject;
+            GameObject go = (GameObject)obj;
             go.transform.parent = null;
             Host.roots.Remove(go.transform);
             MarkDestroyed(go);
