@@ -92,7 +92,7 @@ public static class Scene
 
         game.SETTINGS = Group("SETTINGS", canvas, 0);
         Transform settings = game.SETTINGS.transform;
-        game.personalizedAds = Ui("Personalised Ads", settings);
+        game.personalizedAds = Ui("Personalised Ads", settings, false);
         Label("Label", game.personalizedAds.transform, "Personalised ads");
         GameObject toggle = Btn("Toggle", game.personalizedAds.transform, null);
         toggle.AddComponent<Image>();

@@ -54,7 +54,6 @@ public class JobTests : Play
     public void PersonalisedAdsToggleShowsAndFlipsTheConsent()
     {
         StartOnGrid(culture: "de-DE");
-        Restart();
         Do("click Settings");
         Assert.Contains("Personalised Ads | Label \"Personalised ads\" | Toggle [on] <button>", Screen);
         Do("click Toggle");
