@@ -80,7 +80,7 @@ public static class Scene
         Btn("Settings", menu, game.SetSettings);
         Btn("Share", menu, game.ShareApp);
         Btn("More Games", menu, game.showMoreApp);
-        game.noAdsButton = Btn("No Ads", menu, null, false);
+        game.noAdsButton = Btn("No Ads", menu, () => InAppStore.Buy("no_ads", game.PurchaseNoAds), false);
         game.restoreButton = Btn("Restore", menu, null, false);
 
         game.GAME = Group("GAME", canvas, 0);
@@ -142,7 +142,7 @@ public static class Scene
         game.rewardDialog = Ui("Reward Dialog", canvas, false);
         Label("Text", game.rewardDialog.transform, "Watch a video to unlock this picture");
         game.rewardUnlockButton = Btn("Watch Video", game.rewardDialog.transform, game.showRewardVideo);
-        game.rewardPurchaseButton = Btn("Unlock All", game.rewardDialog.transform, null);
+        game.rewardPurchaseButton = Btn("Unlock All", game.rewardDialog.transform, () => InAppStore.Buy("unlock_all", game.purchaseAll));
         Btn("Close", game.rewardDialog.transform, game.CloseRewardDialog);
 
         game.uiParticlesParent = (RectTransform)Ui("Particles", canvas).transform;

@@ -132,12 +132,20 @@ public class JobTests : Play
     public void StorePurchasesUnlockAllAndRemoveAds()
     {
         StartOnGrid();
-        GameController.instance.purchaseAll();
+        Do("click No Ads", "click Grid Button 5", "click Unlock All", "click Close", "click Grid Button 1");
+        Assert.Contains("[banner playstore-banner]", Screen);
+        Do("click Back");
+        string printed = Printed();
+        Assert.Contains("Store: unlock_all not bought", printed);
+        Assert.Contains("AdMob: interstitial shown", printed);
+        Assert.Contains("Locked [lock]", Screen);
+        InAppStore.paid = true;
+        Do("click Grid Button 5", "click Unlock All", "click Close");
         Assert.DoesNotContain("Locked", Screen);
-        GameController.instance.PurchaseNoAds();
+        Do("click No Ads", "click Grid Button 5");
         Printed();
-        Do("click Grid Button 5", "click Back");
         Assert.DoesNotContain("banner", Screen);
+        Do("click Back");
         Assert.DoesNotContain("interstitial", Printed());
     }
 

@@ -43,6 +43,7 @@ namespace UnityEngine
             Mintegral.Reset();
             EasyMobile.Advertising.Reset();
             Lean.Localization.LeanLocalization.phrases.Clear();
+            InAppStore.paid = false;
         }
 
         public static void Frame()
