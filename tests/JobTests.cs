@@ -59,6 +59,10 @@ public class JobTests : Play
         Do("click Toggle");
         Assert.Contains("Toggle [off]", Screen);
         Assert.False(CUtils.IsGDPRConsent());
+        Assert.False(MediationConsent.consent["Vungle"]);
+        Assert.False(EasyMobile.Advertising.DataPrivacyConsent);
+        Do("click Privacy Settings", "click Yes", "click Play", "click Settings");
+        Assert.Contains("Toggle [on]", Screen);
     }
 
     [Fact]

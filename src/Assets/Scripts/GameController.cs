@@ -428,6 +428,7 @@ public class GameController : MonoBehaviour
             restoreButton.SetActive(false);
         }
         personalizedAds.SetActive(CUtils.IsGDPRApplicable());
+        buttonGPDRToggle.IsOn = CUtils.IsGDPRConsent();
     }
 
 

@@ -10,5 +10,6 @@ public class ButtonGPDRToggle : TButton
 	public override void OnButtonClick () {
 		base.OnButtonClick ();
 		CUtils.SetGDPRConsent (isOn);
+		AdmobController.instance.update_network_consent ();
 	}
 }
