@@ -1590,7 +1590,7 @@ public class GameController : MonoBehaviour
         GridDataParam.mPadding1 = leftSize;
         GridDataParam.mPadding2 = rightSize;
         GridDataParam.mColumnOrRowCount = 2;
-        GridDataParam.mItemWidthOrHeight = 400f;
+        GridDataParam.mItemWidthOrHeight = ItemWidth;
 
         mLoopListView.mOnItemIsBeingRecycled = OnItemIsBingRecycled;
 
