@@ -3,8 +3,8 @@ using GoogleMobileAds.Api.Mediation.Chartboost;
 using UnityEngine;
 using Xunit;
 
-// One test a job, played as a player would.
-public class JobTests : Play
+// One test for each thing a player does, played as a player would.
+public class PlayerTests : Play
 {
     [Fact]
     public void FirstStartShowsPageOneAndTheTerms()
